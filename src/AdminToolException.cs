@@ -42,7 +42,7 @@ namespace SFAdministrationTool
         {
             String ret = String.Empty;
 
-            CeiLoc loc = CeiLoc.GetLoc();
+            TorvidexLoc loc = TorvidexLoc.GetLoc();
             switch (errorno)
             {
                 case ERROR_SUCCESS: ret = loc.Loc("No Error");break;      

@@ -6,7 +6,7 @@ namespace SFAdministrationTool
     public enum CurrentStatus
     {
 
-        Connect, 
+        Normal, 
         DisConnect,
         PasswordIncorrect,
         NotFound,
@@ -18,6 +18,7 @@ namespace SFAdministrationTool
         Abort,
         RegistFailed,
         RegistSuccess,
-        NotSupported
+        NotSupported,
+        NoConnect
     }
 }

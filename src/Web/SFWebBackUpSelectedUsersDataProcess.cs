@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SFAdministrationTool.Data;
-using SFAdministrationTool.File;
 using SFAdministrationTool.Process;
 
 namespace SFAdministrationTool.Web

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SFAdministrationTool.Exceptions;
 using SFAdministrationTool.Process;
 using SFAdministrationTool.Data;
 

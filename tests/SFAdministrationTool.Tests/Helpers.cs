@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DeviceStub;
+using SFAdministrationTool.Data;
+using Xunit;
+
+// Mono's WinForms takes one thread at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SFAdministrationTool.Tests
+{
+    /// <summary>
+    /// Stand-in devices on their own loopback addresses, and answers to the dialogs a job opens.
+    /// </summary>
+    public static class Helpers
+    {
+        private static int _NextAddress = 10;
+
+        public static Device StartDevice(bool old = false, string password = "admin")
+        {
+            Device device = new Device("127.0.0." + _NextAddress++, password, old);
+            device.Start();
+            return device;
+        }
+
+        public static ScanFront ScanFrontOf(Device device, string password = "admin")
+        {
+            ScanFront sf = new ScanFront(device.Address);
+            sf.Administrator.Password = password;
+            sf.Active = true;
+            return sf;
+        }
+
+        public static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "sfadmintest_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        public static void Call(object target, string name, params object[] args)
+        {
+            target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// While the caller's modal dialog runs, each form whose type name is in the list gets the
+        /// next answer on its own thread, in order. Returns the texts of the forms answered.
+        /// </summary>
+        public static List<string> Answer(params KeyValuePair<string, Action<Form>>[] answers)
+        {
+            Queue<KeyValuePair<string, Action<Form>>> queue = new Queue<KeyValuePair<string, Action<Form>>>(answers);
+            List<string> texts = new List<string>();
+            HashSet<Form> done = new HashSet<Form>();
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += (s, e) =>
+            {
+                if (queue.Count == 0) { timer.Stop(); return; }
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (done.Contains(form) || !form.Visible || form.GetType().Name != queue.Peek().Key) continue;
+                    done.Add(form);
+                    Action<Form> action = queue.Dequeue().Value;
+                    texts.Add(string.Join("\n", AllTexts(form)));
+                    form.BeginInvoke(action, form);
+                    break;
+                }
+            };
+            timer.Start();
+            return texts;
+        }
+
+        public static KeyValuePair<string, Action<Form>> On(string type, Action<Form> action)
+        {
+            return new KeyValuePair<string, Action<Form>>(type, action);
+        }
+
+        /// <summary>
+        /// Clicks the form's button named name, or whose text is name.
+        /// </summary>
+        public static KeyValuePair<string, Action<Form>> Click(string type, string name)
+        {
+            return On(type, f => Controls(f).OfType<Button>().First(b => b.Name == name || b.Text == name).PerformClick());
+        }
+
+        public static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in Controls(c)) yield return child;
+            }
+        }
+
+        private static IEnumerable<string> AllTexts(Form form)
+        {
+            yield return form.Text;
+            foreach (Control c in Controls(form)) yield return c.Text;
+        }
+    }
+}
