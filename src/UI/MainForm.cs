@@ -156,7 +156,10 @@ namespace SFAdministrationTool.UI
             // The values must follow the designer's column order: Active, Hostname, UserName,
             // LastAccess, Status, Details, OpenWebMenu, ID. The hidden ID cell is the key every
             // click handler passes to Find, so it must match an entry in _DataManager.
-            this.dataGridView1.Rows.Add(
+            // The row is filled before it is added, so RowsAdded reads the ID under Mono too,
+            // whose Rows.Add(values) sets the values only after raising it.
+            DataGridViewRow row = new DataGridViewRow();
+            row.CreateCells(this.dataGridView1,
                 sf.Active,
                 sf.HostName,
                 sf.Administrator.Name,
@@ -164,6 +167,7 @@ namespace SFAdministrationTool.UI
                 SFAdministrationTool.Data.StatusConverter.GetConverter().ToString(sf.Status), 
                 Column_Details_Text, Column_OpenWeb_Text, 
                 sf.ID);
+            this.dataGridView1.Rows.Add(row);
         }
 
         /// <summary>

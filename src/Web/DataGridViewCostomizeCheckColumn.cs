@@ -10,8 +10,15 @@ namespace SFAdministrationTool.Web
 	/// </summary>
 	public class DataGridViewCostomizeCheckColumn : DataGridViewCheckBoxColumn
 	{
+		/// <summary>
+		/// True while the base constructor runs: under Mono it sets a plain check box cell
+		/// through CellTemplate, which this constructor then replaces.
+		/// </summary>
+		private bool inBaseConstructor = true;
+
 		public DataGridViewCostomizeCheckColumn() : base()
 		{
+			this.inBaseConstructor = false;
 			this.CellTemplate = new DataGridViewCostomizeCheckCell();
 		}
 
@@ -28,7 +35,7 @@ namespace SFAdministrationTool.Web
 
 				
 				// Null is accepted, but any other cell type throws.
-				if (value != null && cell == null)
+				if (value != null && cell == null && !this.inBaseConstructor)
 				{
 					throw new InvalidCastException();
 				}
