@@ -60,19 +60,20 @@ namespace SFAdministrationTool.Tests
         {
             Queue<KeyValuePair<string, Action<Form>>> queue = new Queue<KeyValuePair<string, Action<Form>>>(answers);
             List<string> texts = new List<string>();
-            HashSet<Form> done = new HashSet<Form>();
+            bool busy = false;
             Timer timer = new Timer();
             timer.Interval = 100;
             timer.Tick += (s, e) =>
             {
                 if (queue.Count == 0) { timer.Stop(); return; }
+                if (busy) return;
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (done.Contains(form) || !form.Visible || form.GetType().Name != queue.Peek().Key) continue;
-                    done.Add(form);
+                    if (!form.Visible || form.GetType().Name != queue.Peek().Key) continue;
                     Action<Form> action = queue.Dequeue().Value;
                     texts.Add(string.Join("\n", AllTexts(form)));
-                    form.BeginInvoke(action, form);
+                    busy = true;
+                    form.BeginInvoke((Action)(() => { busy = false; action(form); }));
                     break;
                 }
             };
@@ -90,7 +91,40 @@ namespace SFAdministrationTool.Tests
         /// </summary>
         public static KeyValuePair<string, Action<Form>> Click(string type, string name)
         {
-            return On(type, f => Controls(f).OfType<Button>().First(b => b.Name == name || b.Text == name).PerformClick());
+            return On(type, f => Controls(f).OfType<Button>().First(b => b.Name == name || b.Text.Replace("&", "") == name).PerformClick());
+        }
+
+        /// <summary>
+        /// Types the text into the form's only visible text box (or the one named), then clicks.
+        /// </summary>
+        public static KeyValuePair<string, Action<Form>> Enter(string type, string text, string button = "button_OK", string box = null)
+        {
+            return On(type, f =>
+            {
+                Controls(f).OfType<TextBox>().First(t => box == null ? t.Visible : t.Name == box).Text = text;
+                Controls(f).OfType<Button>().First(b => b.Name == button).PerformClick();
+            });
+        }
+
+        public static ToolStripMenuItem MenuItem(Form form, string name)
+        {
+            MenuStrip strip = Controls(form).OfType<MenuStrip>().First();
+            return strip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).First(i => i.Name == name);
+        }
+
+        /// <summary>
+        /// The list the program reads at start and writes on close.
+        /// </summary>
+        public static string SavedListPath
+        {
+            get { return Dir.SaveDataFileDir + "SFAdminDataRestore.xml"; }
+        }
+
+        public static void SaveList(params ScanFront[] items)
+        {
+            SFDataManager manager = new SFDataManager();
+            foreach (ScanFront sf in items) manager.AddScanFront(sf);
+            manager.ToXML(SavedListPath);
         }
 
         public static IEnumerable<Control> Controls(Control parent)
