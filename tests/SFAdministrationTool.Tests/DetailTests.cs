@@ -16,7 +16,7 @@ namespace SFAdministrationTool.Tests
     /// <summary>
     /// The grid buttons of the main window and the jobs of the device detail window.
     /// </summary>
-    public class DetailTests
+    public class DetailTests : ProgramTest
     {
         /// <summary>
         /// A device whose users have been read, as Check Details leaves it, with users checked.

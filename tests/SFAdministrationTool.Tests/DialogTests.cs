@@ -14,7 +14,7 @@ namespace SFAdministrationTool.Tests
     /// <summary>
     /// The main window's dialogs, driven through their own buttons.
     /// </summary>
-    public class DialogTests
+    public class DialogTests : ProgramTest
     {
         [Fact]
         public void About_ShowsTheProgramVersion()
@@ -76,11 +76,9 @@ namespace SFAdministrationTool.Tests
         public void Credentials_SetOnEveryDevice_AndLogInThroughTheServer()
         {
             Device device = StartDevice();
-            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Selnevel Electronics Inc.\\SFAdminTool");
+            object mode = SetToolValue("ToolMode", 1);
             try
             {
-                key.SetValue("ToolMode", 1, Microsoft.Win32.RegistryValueKind.DWord);
-                AdminToolModeInstance.GetInstance().Init();
                 SFDataManager manager = new SFDataManager();
                 manager.AddScanFront(ScanFrontOf(device));
                 manager.GetScanFront(0).Active = false;
@@ -102,8 +100,7 @@ namespace SFAdministrationTool.Tests
             }
             finally
             {
-                key.DeleteValue("ToolMode", false);
-                AdminToolModeInstance.GetInstance().Init();
+                SetToolValue("ToolMode", mode);
                 device.Stop();
             }
         }

@@ -14,6 +14,18 @@ using Xunit;
 namespace SFAdministrationTool.Tests
 {
     /// <summary>
+    /// Keeps the tests' saved list apart from the user's own.
+    /// </summary>
+    public abstract class ProgramTest
+    {
+        static ProgramTest()
+        {
+            string dir = Helpers.TempDir();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+        }
+    }
+
+    /// <summary>
     /// Stand-in devices on their own loopback addresses, and answers to the dialogs a job opens.
     /// </summary>
     public static class Helpers
@@ -125,6 +137,22 @@ namespace SFAdministrationTool.Tests
             SFDataManager manager = new SFDataManager();
             foreach (ScanFront sf in items) manager.AddScanFront(sf);
             manager.ToXML(SavedListPath);
+        }
+
+        /// <summary>
+        /// Sets a DWORD of the program's registry key (null deletes it) and gives back the value it
+        /// had, so that a test leaves the user's settings as they were.
+        /// </summary>
+        public static object SetToolValue(string name, object value)
+        {
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Selnevel Electronics Inc.\\SFAdminTool"))
+            {
+                object old = key.GetValue(name);
+                if (value == null) key.DeleteValue(name, false);
+                else key.SetValue(name, value, Microsoft.Win32.RegistryValueKind.DWord);
+                AdminToolModeInstance.GetInstance().Init();
+                return old;
+            }
         }
 
         public static IEnumerable<Control> Controls(Control parent)

@@ -17,7 +17,7 @@ namespace SFAdministrationTool.Tests
     /// <summary>
     /// The main window's jobs and the list they rest on.
     /// </summary>
-    public class MainWindowTests : IDisposable
+    public class MainWindowTests : ProgramTest, IDisposable
     {
         public void Dispose()
         {
@@ -41,8 +41,7 @@ namespace SFAdministrationTool.Tests
         public void Start_LoadsSavedListInTheLocaleAndWritesTheTrace()
         {
             SaveList(Device("h1", true), Device("h2", false));
-            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Selnevel Electronics Inc.\\SFAdminTool");
-            key.SetValue("WriteLog", 1, Microsoft.Win32.RegistryValueKind.DWord);
+            object writelog = SetToolValue("WriteLog", 1);
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
             try
@@ -63,7 +62,7 @@ namespace SFAdministrationTool.Tests
             finally
             {
                 Thread.CurrentThread.CurrentCulture = culture;
-                key.DeleteValue("WriteLog");
+                SetToolValue("WriteLog", writelog);
             }
         }
 
@@ -215,23 +214,19 @@ namespace SFAdministrationTool.Tests
         [Fact]
         public void ErrorNo2String_FollowsTheToolMode()
         {
-            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Selnevel Electronics Inc.\\SFAdminTool");
+            object mode = SetToolValue("ToolMode", 1);
             try
             {
-                key.SetValue("ToolMode", 1, Microsoft.Win32.RegistryValueKind.DWord);
-                AdminToolModeInstance.GetInstance().Init();
                 Assert.Equal(AdminToolMode.DomainAdmin, AdminToolModeInstance.GetInstance().ToolMode);
                 Assert.Equal("Login information is incorrect.", AdminToolException.ErrorNo2String(AdminToolException.ERROR_PASSWORD_INVALID));
 
-                key.DeleteValue("ToolMode");
-                AdminToolModeInstance.GetInstance().Init();
+                SetToolValue("ToolMode", null);
                 Assert.Equal("Password is incorrect.", AdminToolException.ErrorNo2String(AdminToolException.ERROR_PASSWORD_INVALID));
                 Assert.Equal("Unknown Error", AdminToolException.ErrorNo2String(AdminToolException.ERROR_CANNOT_CREATE));
             }
             finally
             {
-                key.DeleteValue("ToolMode", false);
-                AdminToolModeInstance.GetInstance().Init();
+                SetToolValue("ToolMode", mode);
             }
         }
     }

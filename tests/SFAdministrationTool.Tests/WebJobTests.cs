@@ -15,7 +15,7 @@ namespace SFAdministrationTool.Tests
     /// The batch jobs, each through the process class that ProcessForm creates for it, against a
     /// stand-in device.
     /// </summary>
-    public class WebJobTests
+    public class WebJobTests : ProgramTest
     {
         private static ScanFront Run(ProcessInstruction instruction, ScanFront sf)
         {
