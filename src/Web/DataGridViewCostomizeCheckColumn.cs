@@ -34,7 +34,7 @@ namespace SFAdministrationTool.Web
 				DataGridViewCostomizeCheckCell cell = value as DataGridViewCostomizeCheckCell;
 
 				
-				// Null is accepted, but any other cell type throws.
+				// Null is accepted; any other cell type throws once the base constructor is done.
 				if (value != null && cell == null && !this.inBaseConstructor)
 				{
 					throw new InvalidCastException();
