@@ -9,12 +9,8 @@ namespace SFAdministrationTool
     {
         public static string ValidFileName(string name)
         {
-            foreach (char c in Path.GetInvalidFileNameChars())
-            {
-                name = name.Replace(c, '_');
-            }
-            // Windows forbids these as well, wherever the file is written.
-            foreach (char c in "\\/:*?\"<>|")
+            // The characters Windows forbids as well, wherever the file is written.
+            foreach (char c in new string(Path.GetInvalidFileNameChars()) + "\\/:*?\"<>|")
             {
                 name = name.Replace(c, '_');
             }
