@@ -19,6 +19,7 @@ namespace SFAdministrationTool
         RegistFailed,
         RegistSuccess,
         NotSupported,
-        NoConnect
+        // The result window's name for Normal.
+        NoConnect = Normal
     }
 }

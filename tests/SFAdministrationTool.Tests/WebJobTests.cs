@@ -1,6 +1,8 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using DeviceStub;
 using SFAdministrationTool.Data;
 using SFAdministrationTool.Process;
@@ -63,12 +65,20 @@ namespace SFAdministrationTool.Tests
                 ScanFront unchecked_sf = ScanFrontOf(device);
                 unchecked_sf.Active = false;
                 manager.AddScanFront(unchecked_sf);
+                manager.AddScanFront(ScanFrontOf(device, "wrong"));
 
-                new ProcessForm(manager, new CheckConnectionInstruction()).ShowDialog();
+                ProcessInstruction instruction = new CheckConnectionInstruction();
+                new ProcessForm(manager, instruction).ShowDialog();
 
                 Assert.Equal(CurrentStatus.Normal, manager.GetScanFront(0).Status);
                 Assert.Equal(CurrentStatus.DisConnect, unchecked_sf.Status);
                 Assert.Equal(1, manager.Active_and_NoErrorCount);
+                // The result window paints a device that succeeded aqua, one that failed yellow.
+                using (ResultDetailForm detail = new ResultDetailForm(manager, instruction))
+                {
+                    DataGridView grid = Controls(detail).OfType<DataGridView>().Single();
+                    Assert.Equal(new[] { Color.Aqua, Color.Yellow }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Column_Status"].Style.BackColor));
+                }
             }
             finally
             {
