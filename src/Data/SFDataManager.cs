@@ -144,14 +144,18 @@ namespace SFAdministrationTool.Data
 
         public void ChangeHostName(string id)
         {
-            ChangeHostNameForm form = new ChangeHostNameForm(id, this);
-            form.ShowDialog();
+            using (ChangeHostNameForm form = new ChangeHostNameForm(id, this))
+            {
+                form.ShowDialog();
+            }
         }
 
         public void ChangeUserName(string id)
         {
-            ChangeUserNameForm form = new ChangeUserNameForm(id, this);
-            form.ShowDialog();
+            using (ChangeUserNameForm form = new ChangeUserNameForm(id, this))
+            {
+                form.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -159,8 +163,10 @@ namespace SFAdministrationTool.Data
         /// </summary>
         public void SetPassword()
         {
-            PasswordForm form = new PasswordForm(this, false);
-            form.ShowDialog();
+            using (PasswordForm form = new PasswordForm(this, false))
+            {
+                form.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -168,8 +174,10 @@ namespace SFAdministrationTool.Data
         /// </summary>
         public void SetCredentials()
         {
-            PasswordForm form = new PasswordForm(this, true);
-            form.ShowDialog();
+            using (PasswordForm form = new PasswordForm(this, true))
+            {
+                form.ShowDialog();
+            }
         }
     }
 }

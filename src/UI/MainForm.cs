@@ -602,8 +602,10 @@ namespace SFAdministrationTool.UI
         {
             try
             {
-                AddDataForm dialog = new AddDataForm(_DataManager);
-                dialog.ShowDialog();
+                using (AddDataForm dialog = new AddDataForm(_DataManager))
+                {
+                    dialog.ShowDialog();
+                }
                 UpdateGridView();
             }
             catch (System.Exception ex)
