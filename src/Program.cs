@@ -27,6 +27,7 @@ namespace SFAdministrationTool
                     {
                         fLogWrite = true;
                     }
+                    swkey.Close();
                 }
             }
 

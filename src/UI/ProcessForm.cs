@@ -595,9 +595,16 @@ namespace SFAdministrationTool.UI
                             // this for all" was left unchecked.
                             if (iSameNameCount == 1 || !bFlg)
                             {
-                                ConfirmConflictForm ConflictForm = new ConfirmConflictForm(ImportDataItem);
-                                result = ConflictForm.ShowDialog();
-                                bFlg = ConflictForm._bDoThisAllCheck;
+                                // The question is shown on the UI thread, modal to this dialog.
+                                result = (DialogResult)this.Invoke(new Func<DialogResult>(() =>
+                                {
+                                    using (ConfirmConflictForm ConflictForm = new ConfirmConflictForm(ImportDataItem))
+                                    {
+                                        DialogResult answer = ConflictForm.ShowDialog(this);
+                                        bFlg = ConflictForm._bDoThisAllCheck;
+                                        return answer;
+                                    }
+                                }));
                             }
                             if (result == DialogResult.OK)
                             {
@@ -641,7 +648,7 @@ namespace SFAdministrationTool.UI
                             {
                                 if(!bMaximumDataFlg)
                                 {
-                                    result = MessageBox.Show(TorvidexLoc.GetLoc().Loc("Maximum data has been registered.") + TorvidexLoc.GetLoc().Loc("You can't register any more.") + TorvidexLoc.GetLoc().Loc("\r\n"), string.Empty, MessageBoxButtons.OK);
+                                    result = (DialogResult)this.Invoke(new Func<DialogResult>(() => MessageBox.Show(this, TorvidexLoc.GetLoc().Loc("Maximum data has been registered.") + TorvidexLoc.GetLoc().Loc("You can't register any more.") + TorvidexLoc.GetLoc().Loc("\r\n"), string.Empty, MessageBoxButtons.OK)));
                                     bMaximumDataFlg = true;
                                     if(result == DialogResult.Cancel)
                                     {

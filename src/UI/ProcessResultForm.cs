@@ -143,6 +143,7 @@ namespace SFAdministrationTool.UI
             {
                 ResultDetailForm form = new ResultDetailForm(_Manager, _Instruction);
                 form.ShowDialog();
+                form.Dispose();
             }
             else
             {
@@ -150,6 +151,7 @@ namespace SFAdministrationTool.UI
                 {
                     ResultDetailForm form = new ResultDetailForm(_ScanFront, _Instruction);
                     form.ShowDialog();
+                    form.Dispose();
                 }
             }
         }

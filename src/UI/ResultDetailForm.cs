@@ -344,9 +344,11 @@ namespace SFAdministrationTool.UI
             // Cancelling the dialog writes no file.
             if (objResult != DialogResult.OK)
             {
+                objSaveFileDialog.Dispose();
                 return;
             }
             sResultFilename = objSaveFileDialog.FileName;
+            objSaveFileDialog.Dispose();
 
             System.Xml.XmlWriterSettings objWriterSettings = new System.Xml.XmlWriterSettings();
             // Characters outside the XML range are not checked, so such text in a cell is written

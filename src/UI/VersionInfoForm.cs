@@ -137,12 +137,11 @@ namespace SFAdministrationTool.UI
 
             foreach (SFVersion ver in _ScanFront.Versions)
             {
-                // String.Contains is case-sensitive, so only names containing "App" or "OS", or
-                // versions containing "ProductVersion", are listed. An entry named "os" would be
-                // skipped.
+                // String.Contains is case-sensitive, so only names containing "App", "OS" or
+                // "ProductVersion" are listed. An entry named "os" would be skipped.
                 if (ver.Name.Contains("App")
                     || ver.Name.Contains("OS")
-                    || ver.Version.Contains("ProductVersion")
+                    || ver.Name.Contains("ProductVersion")
                    )
                 {
                     this.dataGridView1.Rows.Add(ver.Name, ver.Version);

@@ -162,14 +162,16 @@ namespace SFAdministrationTool.Tests
         }
 
         [Fact]
-        public void VersionInfo_ListsAppAndOs()
+        public void VersionInfo_ListsAppOsAndProductVersion()
         {
             Device device = StartDevice();
+            device.Versions.Add(new KeyValuePair<string, string>("ProductVersion", "3.0.0"));
+            device.Versions.Add(new KeyValuePair<string, string>("Boot", "1.0.0"));
             try
             {
                 VersionInfoForm form = new VersionInfoForm(ReadDevice(device));
                 DataGridView grid = Controls(form).OfType<DataGridView>().Single();
-                Assert.Equal(new[] { "App", "OS" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
+                Assert.Equal(new[] { "App", "OS", "ProductVersion" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
                 form.Dispose();
             }
             finally

@@ -112,9 +112,19 @@ namespace SFAdministrationTool.Tests
             SFDataManager import = new SFDataManager();
             foreach (string host in new[] { "h1", "h3", "h2", "h4", "h5" }) import.AddScanFront(Device(host, true));
 
-            // Replace h1, skip h2, cancel at h4: h5 is not imported.
-            Answer(Click("ConfirmConflictForm", "button_Replace"), Click("ConfirmConflictForm", "button_Skip"), Click("ConfirmConflictForm", "button_Cancel"));
-            new ProcessForm(manager, import, new ItemImport("list.xml")).ShowDialog();
+            // Replace h1, skip h2, cancel at h4: h5 is not imported. Each question is modal to
+            // the progress dialog, on its thread.
+            List<Form> owners = new List<Form>();
+            int ui = Thread.CurrentThread.ManagedThreadId;
+            Func<string, KeyValuePair<string, Action<Form>>> asked = button => On("ConfirmConflictForm", f =>
+            {
+                owners.Add(Thread.CurrentThread.ManagedThreadId == ui ? f.Owner : null);
+                Click("ConfirmConflictForm", button).Value(f);
+            });
+            Answer(asked("button_Replace"), asked("button_Skip"), asked("button_Cancel"));
+            ProcessForm process = new ProcessForm(manager, import, new ItemImport("list.xml"));
+            process.ShowDialog();
+            Assert.Equal(new Form[] { process, process, process }, owners);
 
             Assert.Equal(new[] { "h2", "h4", "h1", "h3" }, Enumerable.Range(0, manager.ScanFrontCount).Select(i => manager.GetScanFront(i).HostName));
             Assert.Same(import.GetScanFront(0), manager.GetScanFront(2));
