@@ -113,7 +113,7 @@ namespace SFAdministrationTool.Tests
             foreach (string host in new[] { "h1", "h3", "h2", "h4", "h5" }) import.AddScanFront(Device(host, true));
 
             // Replace h1, skip h2, cancel at h4: h5 is not imported. Each question is modal to
-            // the progress dialog, on its thread.
+            // the progress dialog, on the UI thread.
             List<Form> owners = new List<Form>();
             int ui = Thread.CurrentThread.ManagedThreadId;
             Func<string, KeyValuePair<string, Action<Form>>> asked = button => On("ConfirmConflictForm", f =>
